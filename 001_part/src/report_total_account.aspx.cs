@@ -1,0 +1,36 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web;
+using mohaseb;
+using Microsoft.AspNet.Identity;
+using Microsoft.AspNet.Identity.EntityFramework;
+using Microsoft.AspNet.Identity.Owin;
+using Microsoft.Owin.Security;
+using mohaseb.rep_code;
+
+public partial class pages_report_total_accounts : PageBase
+{
+    protected void Page_Load(Object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            // Checked only on the first GET; without view rights the user is sent to login with a
+            // return URL.
+            VerifyPermission((int)per_enum.reports_archive);
+            if (!pageView)
+                Response.Redirect("../Account/Login.aspx?url=" + Server.UrlEncode(Request.Url.AbsoluteUri));
+        }
+    }
+
+    protected void Page_PreInit(object sender, EventArgs e)
+    {
+        // Reset on each request so the mobile flag reflects only the current device.
+        Session["mobile"] = null;
+        if (Request.Browser.IsMobileDevice)
+        {
+            MasterPageFile = "~/Main2.Master";
+            Session["mobile"] = "1";
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+[System.Serializable]
+[System.Xml.Serialization.XmlRoot("BatchQuantity", Namespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2", IsNullable = false)]
+[System.Diagnostics.DebuggerStepThrough]
+[System.Xml.Serialization.XmlType(Namespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2")]
+[System.CodeDom.Compiler.GeneratedCode("xsd", "4.7.3081.0")]
+[System.ComponentModel.DesignerCategory("code")]
+public class BatchQuantityType : QuantityType1
+{
+    public BatchQuantityType() { }
+}
