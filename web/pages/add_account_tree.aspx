@@ -1,0 +1,3 @@
+<%@ Page Language="C#" MasterPageFile="~/Main.Master" Inherits="pages_add_account_tree" Title="Add accounts" %>
+<%@ Register Src="~/userControls/account_tree2.ascx" TagPrefix="uc" TagName="account_tree" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server"><uc:account_tree ID="tree" runat="server" /></asp:Content>

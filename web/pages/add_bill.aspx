@@ -1,0 +1,2 @@
+<%@ Page Language="C#" MasterPageFile="~/Main.Master" Inherits="pages_add_bill" Title="Bill" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server"><script src="../scripts/line.js" data-bill="1"></script></asp:Content>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" MasterPageFile="~/Main.Master" Inherits="pages_print_doc" Title="Print doc" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" MasterPageFile="~/Main.Master" Inherits="pages_units" Title="Units" %>
