@@ -3,7 +3,7 @@
 // request. Commands post back "cb|parameter" (custom callback), "new", "edit|row", "save",
 // "cancel", "focus|row", "tb|item" (toolbar) and "detail|row"; where DevExpress opens a detail row,
 // this makes the custom callback with the row's first column text. An edited cell posts its value
-// as the grid's UniqueID, "$" and the column's FieldName; the key column is not edited.
+// as the grid's UniqueID, "$" and the column's FieldName; the key and read-only columns are not edited.
 // The exporter is a renderer, so it plainly writes the grid's rows as text.
 using System;
 using System.Collections.Generic;
@@ -49,6 +49,7 @@ namespace DevExpress.Web
     public class GridViewDataColumn : GridViewColumn
     {
         public string FieldName { get; set; }
+        public bool ReadOnly { get; set; }
     }
 
     public class GridViewDataTextColumn : GridViewDataColumn { }
@@ -255,7 +256,7 @@ namespace DevExpress.Web
 
         void save()
         {
-            List<GridViewDataColumn> columns = Columns.data_columns().Where(c => c.FieldName != KeyFieldName).ToList();
+            List<GridViewDataColumn> columns = Columns.data_columns().Where(c => !read_only(c)).ToList();
             CancelEventArgs e;
             OrderedDictionary new_values;
             if (editing == -2)
@@ -355,6 +356,11 @@ namespace DevExpress.Web
             return enc(e.Text);
         }
 
+        bool read_only(GridViewDataColumn column)
+        {
+            return column.ReadOnly || column.FieldName == KeyFieldName;
+        }
+
         void render_edit_row(HtmlTextWriter writer, List<GridViewDataColumn> columns, object row)
         {
             ASPxDataInitNewRowEventArgs init = new ASPxDataInitNewRowEventArgs();
@@ -363,7 +369,7 @@ namespace DevExpress.Web
             foreach (GridViewDataColumn c in columns)
             {
                 object value = row == null ? init.NewValues[c.FieldName] : eval(row, c.FieldName);
-                if (c.FieldName == KeyFieldName) { writer.Write("<td>{0}</td>", enc(value)); continue; }
+                if (read_only(c)) { writer.Write("<td>{0}</td>", enc(value)); continue; }
                 ASPxTextBox editor = new ASPxTextBox { Text = Convert.ToString(value) };
                 if (CellEditorInitialize != null) CellEditorInitialize(this, new ASPxGridViewEditorEventArgs { Column = c, Editor = editor, Value = value });
                 writer.Write("<td><input name=\"{0}${1}\" value=\"{2}\"{3}{4}/></td>", UniqueID, enc(c.FieldName), enc(editor.Text), editor.focused ? " autofocus=\"autofocus\"" : "",

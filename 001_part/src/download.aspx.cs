@@ -79,7 +79,7 @@ public partial class pages_download_ : PageBase
 
     void download_file(string r_filename, string doc_type, string d_filename)
     {
-        string server_path = Server.MapPath("~/UploadFiles\\" + r_filename);
+        string server_path = Server.MapPath("~/UploadFiles/" + r_filename);
         if (!File.Exists(server_path))
         {
             Response.SuppressContent = false;
