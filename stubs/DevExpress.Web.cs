@@ -1,8 +1,8 @@
 // Stand-in for the DevExpress ASP.NET controls (DevExpress.Web, DevExpress.Web.Data), which are not
 // served here: the members that the site calls and its markup sets, rendered as plain HTML.
 // Where DevExpress makes a callback, this makes an ordinary postback (__doPostBack with "cb|" and the
-// parameter), and each event is raised from what the user posted. A control with a
-// ClientInstanceName gets a small client object: PerformCallback, SetVisible, GetText and its
+// parameter), and each event is raised from what the user posted. Each control gets a small client
+// object named by its ClientInstanceName or ID: PerformCallback, SetVisible, GetText and its
 // JSProperties; the handlers of ClientSideEvents are called with it.
 using System;
 using System.Collections;

@@ -134,10 +134,14 @@ namespace DB
         /// <summary>This machine's id: the hardware address of its first network interface.</summary>
         public void read_imei()
         {
-            imei = NetworkInterface.GetAllNetworkInterfaces()
-                .Where(n => n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
-                .Select(n => n.GetPhysicalAddress().ToString())
-                .FirstOrDefault() ?? "";
+            try
+            {
+                imei = NetworkInterface.GetAllNetworkInterfaces()
+                    .Where(n => n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                    .Select(n => n.GetPhysicalAddress().ToString())
+                    .FirstOrDefault() ?? "";
+            }
+            catch (Exception ex) { log(ex, "imei"); }
         }
 
         /// <summary>Asks the blacklist server about this machine; done once it answers.</summary>
