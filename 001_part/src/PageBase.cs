@@ -24,7 +24,6 @@ public class PageBase : Page
     /// </summary>
     public void reset_sessions_info()
     {
-        HttpContext c = HttpContext.Current;
         DB.fun db = define_db();
         DataTable user = Request.IsAuthenticated ? db.Get_Data("select id, comp_id, br_id from users where name=@p0", User.Identity.Name) : null;
         DataRow row = (user != null && user.Rows.Count > 0) ? user.Rows[0] : null;
