@@ -28,8 +28,9 @@ http {
 CONF
 [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null && sleep 1
 nginx -c "$RUN/nginx.conf"
-pkill -f "fastcgi-mono-server4.exe" 2>/dev/null && sleep 1 || true
+[ -f "$RUN/site.pid" ] && kill "$(cat "$RUN/site.pid")" 2>/dev/null && sleep 1
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 > "$RUN/site.log" 2>&1 &
+echo $! > "$RUN/site.pid"
 for i in $(seq 1 120); do
   curl -s -o /dev/null http://127.0.0.1:8080/Default.aspx || true
   su postgres -c "psql -d mohaseb -tAc \"select 1 from account_tree limit 1\"" 2>/dev/null | grep -qx 1 && break

@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress grid (ASPxGridView, its columns, settings, events and exporter), which
-// is not served here: a plain HTML table. Its rows come from DataSource or DataSourceID on each
+// is not served here: a plain HTML table. Its rows come from DataSourceID on each
 // request. Commands post back "cb|parameter" (custom callback), "new", "edit|row", "save",
 // "cancel", "focus|row", "tb|item" (toolbar) and "detail|row"; where DevExpress opens a detail row,
 // this makes the custom callback with the row's first column text. An edited cell posts its value
@@ -80,7 +80,7 @@ namespace DevExpress.Web
         }
     }
 
-    public enum SummaryItemType { Sum, Count }
+    public enum SummaryItemType { Sum }
 
     public class ASPxSummaryItem
     {
@@ -125,11 +125,10 @@ namespace DevExpress.Web
         public void CollapseAllRows() { }
     }
 
-    public enum GridViewDetailRowButtonState { Default, Visible, Hidden }
+    public enum GridViewDetailRowButtonState { Default, Hidden }
 
     public class ASPxGridViewDetailRowButtonEventArgs : EventArgs
     {
-        public int VisibleIndex { get; internal set; }
         public object KeyValue { get; internal set; }
         public GridViewDetailRowButtonState ButtonState { get; set; }
     }
@@ -144,20 +143,17 @@ namespace DevExpress.Web
     {
         public GridViewDataColumn Column { get; internal set; }
         public ASPxEditBase Editor { get; internal set; }
-        public object Value { get; internal set; }
     }
 
     public class ASPxGridViewColumnDisplayTextEventArgs : EventArgs
     {
         public GridViewDataColumn Column { get; internal set; }
-        public int VisibleIndex { get; internal set; }
         public object Value { get; internal set; }
         public string DisplayText { get; set; }
     }
 
     public class ASPxGridViewSummaryDisplayTextEventArgs : EventArgs
     {
-        public ASPxSummaryItem Item { get; internal set; }
         public bool IsTotalSummary { get; internal set; }
         public object Value { get; internal set; }
         public string Text { get; set; }
@@ -166,7 +162,6 @@ namespace DevExpress.Web
     public class ASPxGridView : ASPxWebControl
     {
         public string DataSourceID { get; set; }
-        public object DataSource { get; set; }
         public string KeyFieldName { get; set; }
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
@@ -209,7 +204,7 @@ namespace DevExpress.Web
 
         List<object> Rows
         {
-            get { return rows ?? (rows = select(this, DataSource, DataSourceID).ToList()); }
+            get { return rows ?? (rows = select(this, null, DataSourceID).ToList()); }
         }
 
         static object eval(object row, string field)
@@ -229,11 +224,9 @@ namespace DevExpress.Web
             editing = -1;
         }
 
-        public object GetRowValues(int visibleIndex, params string[] fieldNames)
+        public object GetRowValues(int visibleIndex, string fieldName)
         {
-            if (visibleIndex < 0 || visibleIndex >= Rows.Count) return null;
-            object[] values = fieldNames.Select(f => eval(Rows[visibleIndex], f)).ToArray();
-            return values.Length == 1 ? values[0] : values;
+            return visibleIndex < 0 || visibleIndex >= Rows.Count ? null : eval(Rows[visibleIndex], fieldName);
         }
 
         protected override void OnPostBack(string argument)
@@ -299,7 +292,7 @@ namespace DevExpress.Web
         string display_text(GridViewDataColumn column, int index)
         {
             object value = eval(Rows[index], column.FieldName);
-            ASPxGridViewColumnDisplayTextEventArgs e = new ASPxGridViewColumnDisplayTextEventArgs { Column = column, VisibleIndex = index, Value = value, DisplayText = Convert.ToString(value) };
+            ASPxGridViewColumnDisplayTextEventArgs e = new ASPxGridViewColumnDisplayTextEventArgs { Column = column, Value = value, DisplayText = Convert.ToString(value) };
             if (CustomColumnDisplayText != null) CustomColumnDisplayText(this, e);
             return e.DisplayText;
         }
@@ -328,7 +321,7 @@ namespace DevExpress.Web
                 writer.Write("<tr{0}{1}><td>", focused ? " class=\"focused\" style=\"background:#ddf\"" : "", SettingsBehavior.AllowFocusedRow ? " onclick=\"" + postback("focus|" + i) + "\"" : "");
                 if (SettingsDetail.ShowDetailRow)
                 {
-                    ASPxGridViewDetailRowButtonEventArgs d = new ASPxGridViewDetailRowButtonEventArgs { VisibleIndex = i, KeyValue = eval(Rows[i], KeyFieldName) };
+                    ASPxGridViewDetailRowButtonEventArgs d = new ASPxGridViewDetailRowButtonEventArgs { KeyValue = eval(Rows[i], KeyFieldName) };
                     if (DetailRowGetButtonVisibility != null) DetailRowGetButtonVisibility(this, d);
                     if (d.ButtonState != GridViewDetailRowButtonState.Hidden) writer.Write(button("+", "detail|" + i));
                 }
@@ -349,9 +342,8 @@ namespace DevExpress.Web
 
         string summary_text(ASPxSummaryItem item)
         {
-            object value = item.SummaryType == SummaryItemType.Count ? (object)Rows.Count
-                : Rows.Select(r => eval(r, item.FieldName)).Where(v => v != null && !(v is DBNull)).Sum(v => Convert.ToDouble(v));
-            ASPxGridViewSummaryDisplayTextEventArgs e = new ASPxGridViewSummaryDisplayTextEventArgs { Item = item, IsTotalSummary = true, Value = value, Text = Convert.ToString(value) };
+            object value = Rows.Select(r => eval(r, item.FieldName)).Where(v => v != null && !(v is DBNull)).Sum(v => Convert.ToDouble(v));
+            ASPxGridViewSummaryDisplayTextEventArgs e = new ASPxGridViewSummaryDisplayTextEventArgs { IsTotalSummary = true, Value = value, Text = Convert.ToString(value) };
             if (SummaryDisplayText != null) SummaryDisplayText(this, e);
             return enc(e.Text);
         }
@@ -371,7 +363,7 @@ namespace DevExpress.Web
                 object value = row == null ? init.NewValues[c.FieldName] : eval(row, c.FieldName);
                 if (read_only(c)) { writer.Write("<td>{0}</td>", enc(value)); continue; }
                 ASPxTextBox editor = new ASPxTextBox { Text = Convert.ToString(value) };
-                if (CellEditorInitialize != null) CellEditorInitialize(this, new ASPxGridViewEditorEventArgs { Column = c, Editor = editor, Value = value });
+                if (CellEditorInitialize != null) CellEditorInitialize(this, new ASPxGridViewEditorEventArgs { Column = c, Editor = editor });
                 writer.Write("<td><input name=\"{0}${1}\" value=\"{2}\"{3}{4}/></td>", UniqueID, enc(c.FieldName), enc(editor.Text), editor.focused ? " autofocus=\"autofocus\"" : "",
                     editor.ClientSideEvents.KeyDown == null ? "" : " onkeydown=\"(" + editor.ClientSideEvents.KeyDown + ")(this,{htmlEvent:event})\"");
             }

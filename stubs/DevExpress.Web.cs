@@ -2,7 +2,7 @@
 // served here: the members that the site calls and its markup sets, rendered as plain HTML.
 // Where DevExpress makes a callback, this makes an ordinary postback (__doPostBack with "cb|" and the
 // parameter), and each event is raised from what the user posted. Each control gets a small client
-// object named by its ClientInstanceName or ID: PerformCallback, SetVisible, GetText and its
+// object named by its ID: PerformCallback, SetVisible, GetText and its
 // JSProperties; the handlers of ClientSideEvents are called with it.
 using System;
 using System.Collections;
@@ -36,7 +36,6 @@ namespace DevExpress.Web
             HttpContext.Current.Response.Redirect(url);
         }
 
-        public string ClientInstanceName { get; set; }
         public bool AutoPostBack { get; set; }
         public Dictionary<string, object> JSProperties = new Dictionary<string, object>();
 
@@ -52,7 +51,7 @@ namespace DevExpress.Web
         /// <summary>True when this request was a postback of this control.</summary>
         protected bool posted;
 
-        protected string client_name { get { return ClientInstanceName ?? ID; } }
+        protected string client_name { get { return ID; } }
 
         protected string postback(string argument)
         {
@@ -255,10 +254,7 @@ namespace DevExpress.Web
         public string Filter { get; set; }
     }
 
-    public class ListEditItemRequestedByValueEventArgs : EventArgs
-    {
-        public object Value { get; set; }
-    }
+    public class ListEditItemRequestedByValueEventArgs : EventArgs { }
 
     public class ASPxEditBase : ASPxWebControl
     {
@@ -313,9 +309,6 @@ namespace DevExpress.Web
     public class ASPxButton : ASPxWebControl
     {
         public string Text { get; set; }
-        public string CommandName { get; set; }
-        public string CommandArgument { get; set; }
-        public event EventHandler Click;
         public event CommandEventHandler Command;
 
         protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Input; } }
@@ -330,8 +323,7 @@ namespace DevExpress.Web
 
         protected override void OnPostBack(string argument)
         {
-            if (Click != null) Click(this, EventArgs.Empty);
-            if (Command != null) Command(this, new CommandEventArgs(CommandName, CommandArgument));
+            if (Command != null) Command(this, new CommandEventArgs("", null));
         }
     }
 

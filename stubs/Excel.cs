@@ -7,7 +7,7 @@ using ExcelDataReader;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlPlatform { xlMacintosh = 1, xlWindows = 2, xlMSDOS = 3 }
+    public enum XlPlatform { xlWindows = 2 }
 
     public class Application
     {
