@@ -32,7 +32,7 @@ nginx -c "$RUN/nginx.conf"
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 > "$RUN/site.log" 2>&1 &
 echo $! > "$RUN/site.pid"
 for i in $(seq 1 120); do
-  curl -s -o /dev/null http://127.0.0.1:8080/Default.aspx || true
+  curl -sf -o /dev/null http://127.0.0.1:8080/Default.aspx &&
   su postgres -c "psql -d mohaseb -tAc \"select 1 from account_tree limit 1\"" 2>/dev/null | grep -qx 1 && break
   sleep 2
 done
