@@ -51,8 +51,6 @@ namespace DevExpress.Web
         /// <summary>True when this request was a postback of this control.</summary>
         protected bool posted;
 
-        protected string client_name { get { return ID; } }
-
         protected string postback(string argument)
         {
             return Page.ClientScript.GetPostBackEventReference(this, argument);
@@ -61,7 +59,7 @@ namespace DevExpress.Web
         /// <summary>Calls a client-side handler (a JavaScript function) with this control's client object.</summary>
         protected string client_event(string handler)
         {
-            return handler == null ? "" : "(" + handler + ")(" + client_name + ",{});";
+            return handler == null ? "" : "(" + handler + ")(" + ID + ",{});";
         }
 
         public void RaisePostBackEvent(string argument)
@@ -85,9 +83,9 @@ namespace DevExpress.Web
             JavaScriptSerializer json = new JavaScriptSerializer();
             writer.Write("<script>var {0}={{el:document.getElementById('{1}'),PerformCallback:function(p){{{2}}},"
                 + "SetVisible:function(v){{this.el.style.display=v?'':'none'}},GetText:function(){{var e=this.el;return e.options?e.options[e.selectedIndex].text:e.value}}}};",
-                client_name, ClientID, "__doPostBack('" + UniqueID + "','cb|'+p)");
+                ID, ClientID, "__doPostBack('" + UniqueID + "','cb|'+p)");
             foreach (KeyValuePair<string, object> p in JSProperties)
-                writer.Write("{0}.{1}={2};", client_name, p.Key, json.Serialize(p.Value));
+                writer.Write("{0}.{1}={2};", ID, p.Key, json.Serialize(p.Value));
             if (posted && ClientSideEvents.EndCallback != null)
                 writer.Write("window.addEventListener('load',function(){{{0}}});", client_event(ClientSideEvents.EndCallback));
             writer.Write("</script>");
