@@ -7,7 +7,10 @@ cd "$(dirname "$0")"
 ROOT=$PWD
 RUN=${RUN:-/tmp/mohaseb-run}
 mkdir -p "$RUN"
-pg_ctlcluster 15 main start 2>/dev/null || true
+# A server killed without its shutdown can leave the socket's lock naming a process that is not yet
+# gone; when no server answers on the socket, that lock is stale.
+pg_isready -q || pg_ctlcluster 15 main start ||
+  { rm -f /var/run/postgresql/.s.PGSQL.5432.lock; pg_ctlcluster 15 main start; }
 su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='mohaseb'\"" | grep -q 1 ||
   su postgres -c "psql -c \"create role mohaseb login password 'mohaseb'\" -c \"create database mohaseb owner mohaseb\""
 dotnet build site.csproj -nologo -v q
