@@ -72,8 +72,26 @@ public class AccountTreeTests
         b.Post("ctl00$MainContent$tree$ASPxComboBox2$filter", name.Substring(2));
         Assert.Contains(">" + name + "</option>", b.Html);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(b.Html, "<option value=\"\\d+\">"));
+        b.Post("ctl00$MainContent$tree$ASPxComboBox2$filter", "الأصول");
+        Assert.Contains("<option value=\"1\">الأصول</option>", b.Html);
         b.Event(Grid, "cb|no such account");
         Assert.Empty(b.Cells());
+    }
+
+    [Fact]
+    public void A_new_account_skips_an_id_that_an_account_holds()
+    {
+        string parent = Browser.Unique("Sales"), first = Browser.Unique("Shop"), second = Browser.Unique("Shop"), third = Browser.Unique("Shop");
+        Browser b = admin();
+        b.Event(Grid, "cb|الإيرادات");
+        add(b, parent, "0", "4");
+        string id = b.Cells()[b.Cells().IndexOf(parent) + 1];
+        b.Event(Grid, "cb|" + parent);
+        add(b, first, "0", id);
+        add(b, second, "0", id);
+        Browser.Db.excute_query_update_del("delete from account_tree where name=@p0", first);
+        add(b, third, "0", id);
+        Assert.Equal(id + "3", Browser.Db.excute_query("select id from account_tree where name=@p0", third));
     }
 
     [Fact]

@@ -7,11 +7,14 @@ using Xunit;
 public class DownloadTests
 {
     [Fact]
-    public void Print_gives_the_stored_data_of_a_bill_for_two_minutes()
+    public void Print_gives_a_signed_in_user_the_stored_data_of_a_bill_for_two_minutes()
     {
         int n = new Random().Next(1000000, 9000000);
         Browser.Db.excute_query_update_del("insert into thr_bills(file_name, json_, date_) values (@p0, '{\"new\":1}', now()), (@p1, '{\"old\":1}', now() - interval '3 minutes')", n, n + 1);
         Browser b = new Browser();
+        b.Get("pages/download.aspx?print=" + n);
+        Assert.Contains("/Account/Login.aspx", b.Url);
+        b.SignIn("admin", "admin");
         Assert.Equal("{\"new\":1}", b.Get("pages/download.aspx?print=" + n).Trim());
         Assert.Equal("", b.Get("pages/download.aspx?print=" + (n + 1)).Trim());
     }

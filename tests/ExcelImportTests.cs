@@ -60,4 +60,14 @@ public class ExcelImportTests
         Assert.Contains("cpFailure=true", b.Html);
         Assert.Equal("0", Browser.Db.excute_query("select count(*) from account_tree where name in (@p0, @p1)", good, bad));
     }
+
+    [Fact]
+    public void An_imported_account_skips_an_id_that_an_account_holds()
+    {
+        int parent = new System.Random().Next(100000, 999999);
+        string name = Browser.Unique("Till");
+        Browser.Db.excute_query_update_del("insert into account_tree(id, name, parent_id, p) values (@p0, 'p', 0, 1), (@p1, 'c', @p0, 1)", parent, parent * 10 + 2);
+        import(new[] { name, "", "", "0", parent.ToString(), "" });
+        Assert.Equal((parent * 10 + 3).ToString(), Browser.Db.excute_query("select id from account_tree where name=@p0", name));
+    }
 }

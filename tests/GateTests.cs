@@ -38,6 +38,15 @@ public class GateTests
     }
 
     [Fact]
+    public void The_total_accounts_report_needs_the_accounts_reports_right()
+    {
+        Browser b = new Browser();
+        b.SignIn(Browser.NewUser(false, (int)per_enum.reports_accounts));
+        b.Get("pages/report_total_account.aspx");
+        Assert.EndsWith("/pages/report_total_account.aspx", b.Url);
+    }
+
+    [Fact]
     public void A_phone_gets_the_mobile_master_page()
     {
         Browser b = new Browser();

@@ -34,6 +34,18 @@ public class ItemLookupTests
     }
 
     [Fact]
+    public void A_user_without_the_pages_right_gets_no_price_or_quantity()
+    {
+        string id = Browser.NewItem(Browser.Unique("Pen"));
+        Browser b = new Browser();
+        b.SignIn(Browser.NewUser(false, (int)Master_Permissions.Showing_Buy_Bill));
+        foreach (string page in new[] { "add_bill.aspx", "add_offer.aspx" })
+            Assert.Equal("{\"d\":null}", qty(b, page, id, "piece", false, "0"));
+        foreach (string page in new[] { "add_adj.aspx", "add_inv.aspx", "add_move.aspx" })
+            Assert.Equal("{\"d\":null}", qty(b, page, id, "piece"));
+    }
+
+    [Fact]
     public void The_default_tax_is_given_when_setting_18_is_on()
     {
         string id = Browser.NewItem(Browser.Unique("Pen"));

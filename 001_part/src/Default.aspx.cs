@@ -25,8 +25,8 @@ public partial class _Default : PageBase
     {
         if (!IsPostBack)
         {
-            // Runs on a background thread, so the page does not wait for it and may render before
-            // it finishes.
+            // Runs on a background thread that the page waits for, so the update link it may show
+            // is rendered.
             update_db_thread();
             reset_sessions_info();
             
@@ -90,15 +90,19 @@ public partial class _Default : PageBase
 
     }
     /// <summary>
-    /// This thread is never joined; any exception in update_db runs unobserved by the request.
+    /// The page waits for this thread; an exception in update_db is written to the error output
+    /// instead of ending the process.
     /// </summary>
     private void update_db_thread()
     {
-        ThreadStart ths = new ThreadStart(update_db);
+        ThreadStart ths = new ThreadStart(() => { try { update_db(); } catch (Exception ex) { Console.Error.WriteLine(ex); } });
         Thread th = new Thread(ths);
         th.Start();
-
+        th.Join();
     }
+
+    // Keeps the requests that open the page at the same time from applying the scripts together.
+    static readonly object db_lock = new object();
 
     private void update_db()
     {
@@ -113,17 +117,20 @@ public partial class _Default : PageBase
 
         // Scripts are re-applied when the local version row is missing or differs, or once per day
         // per application.
-        if (Application["db_date"] == null || app_ver_ID_local == null || app_ver_ID_local != DB.fun.app_ver || Application["db_date"].ToString() != DateTime.Now.ToShortDateString())
+        lock (db_lock)
         {
-            // The date is set before the scripts run, so a failed run is not retried until the
-            // next day.
-            Application["db_date"] = DateTime.Now.ToShortDateString();
+            if (Application["db_date"] == null || app_ver_ID_local == null || app_ver_ID_local != DB.fun.app_ver || Application["db_date"].ToString() != DateTime.Now.ToShortDateString())
+            {
+                // The date is set before the scripts run, so a failed run is not retried until the
+                // next day.
+                Application["db_date"] = DateTime.Now.ToShortDateString();
 
-            db.read_xml_file(Server.MapPath("sql\\sql.xml"));
-            db.read_xml_file(Server.MapPath("sql\\fn.xml"));
-            db.read_xml_file(Server.MapPath("sql\\all.xml"));
-            db.read_xml_file(Server.MapPath("sql\\tree.xml"));
+                db.read_xml_file(Server.MapPath("sql\\sql.xml"));
+                db.read_xml_file(Server.MapPath("sql\\fn.xml"));
+                db.read_xml_file(Server.MapPath("sql\\all.xml"));
+                db.read_xml_file(Server.MapPath("sql\\tree.xml"));
 
+            }
         }
 
 
@@ -161,7 +168,7 @@ public partial class _Default : PageBase
         // A link is shown only when both versions are known and differ.
         if ((app_ver_ID != null && app_ver_ID.Length > 0 && app_ver_ID_local != null && app_ver_ID_local.Length > 0 && !app_ver_ID.Equals(app_ver_ID_local)))
         {
-            // Set from the background thread, possibly after the page has already rendered.
+            // Set from the background thread, before the page renders.
             update_link.Visible = true;
             update_link.Text = string.Format(System.Configuration.ConfigurationManager.AppSettings["app_update"], app_ver_ID, System.Configuration.ConfigurationManager.AppSettings["app_name"]);
         }

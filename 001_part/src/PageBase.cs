@@ -45,4 +45,15 @@ public class PageBase : Page
         pageAdd = found && (bool)dt.Rows[0]["add_"];
         pageEdit = found && (bool)dt.Rows[0]["edit_"];
     }
+
+    /// <summary>
+    /// Whether the signed-in user has the view right on that permission: the check of the page
+    /// methods, which run without their page's Page_Load.
+    /// </summary>
+    public static bool can_view(int per_id)
+    {
+        HttpContext context = HttpContext.Current;
+        return context.Request.IsAuthenticated && mohaseb.ControlBase.define_db2().excute_query(
+            "select 1 from users u, user_rights r where r.user_id=u.id and u.name=@p0 and r.per_id=@p1 and r.view_", context.User.Identity.Name, per_id) != null;
+    }
 }

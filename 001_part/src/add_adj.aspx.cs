@@ -19,8 +19,7 @@ public partial class pages_add_adj : PageBase
     {
         if (!IsPostBack)
         {
-            // Checked only on the first GET; the static web methods below do no permission check
-            // of their own.
+            // Checked only on the first GET; ProcessRequest_qty below checks the view right itself.
             VerifyPermission((int)per_enum.tr_adj);
             if (!pageView)
                 Response.Redirect("../Account/Login.aspx?url=" + Server.UrlEncode(Request.Url.AbsoluteUri));
@@ -42,6 +41,7 @@ public partial class pages_add_adj : PageBase
     [System.Web.Services.WebMethod]
     public static string[] ProcessRequest_qty(string item_id_, string unit_name_,string curr_name_,string tr_type_, bool is_back_,string branch_id_)
     {
+        if (!can_view((int)per_enum.tr_adj)) return null;
 
 
 

@@ -45,6 +45,7 @@ public partial class pages_add_bill : PageBase
     [WebMethod]
     public static string[] ProcessRequest_qty(string item_id_, string unit_name_, string curr_name_, string tr_type_, bool is_back_, string branch_id_,string b_tr_id)
     {
+        if (!can_view(tr_type_ == "1" ? (int)Master_Permissions.Showing_Sales_Bill : (int)Master_Permissions.Showing_Buy_Bill)) return null;
         DB.fun db = mohaseb.ControlBase.define_db2();
         double price = db.get_item_price(item_id_, curr_name_, int.Parse(tr_type_), is_back_, is_back_ ? b_tr_id : "0", int.Parse(tr_type_), unit_name_);
         double qty = 0;

@@ -35,6 +35,7 @@ public partial class pages_add_inv : PageBase
     [WebMethod]
     public static string[] ProcessRequest_qty(string item_id_, string unit_name_, string curr_name_, string tr_type_, bool is_back_, string branch_id_)
     {
+        if (!can_view((int)Master_Permissions.Showing_Inventory)) return null;
         DB.fun db = mohaseb.ControlBase.define_db2();
         double price = 0;
         double qty = 0;

@@ -22,6 +22,11 @@ public partial class pages_download_ : PageBase
         {
             if (Request.QueryString["print"] != null)
             {
+                VerifyPermission((int)Master_Permissions.Showing_Sales_Bill);
+
+                if (pageView == false)
+                    Response.Redirect("../Account/Login.aspx?url=" + Server.UrlEncode(Request.Url.AbsoluteUri));
+
                 DB.fun db = define_db();
                 long print_id;
                 long.TryParse(Request.QueryString["print"], out print_id);
@@ -46,7 +51,7 @@ public partial class pages_download_ : PageBase
                     DataTable dd = db.Get_Data("select * from bills where id= " + bill_id + " and xml_file='" + Request.QueryString["fid"].Replace("'", "''") + "'  and 'xml'='" + Request.QueryString["name"].Replace("'", "''") + "'");
                     if (dd == null || dd.Rows.Count == 0) return;
 
-                    download_file(dd.Rows[0]["xml_file"].ToString(), "xml", dd.Rows[0]["xml_file"].ToString());
+                    download_file(dd.Rows[0]["xml_file"].ToString(), "application/xml", dd.Rows[0]["xml_file"].ToString());
                 }
             }
         }

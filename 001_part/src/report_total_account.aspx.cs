@@ -16,7 +16,7 @@ public partial class pages_report_total_accounts : PageBase
         {
             // Checked only on the first GET; without view rights the user is sent to login with a
             // return URL.
-            VerifyPermission((int)per_enum.reports_archive);
+            VerifyPermission((int)per_enum.reports_accounts);
             if (!pageView)
                 Response.Redirect("../Account/Login.aspx?url=" + Server.UrlEncode(Request.Url.AbsoluteUri));
         }

@@ -112,7 +112,7 @@ select a.id::text,  a.id::text order_id
             = define_db();
 
             int parent_id = Int32.Parse(e.NewValues["parent_id"].ToString());
-            string stm = @"insert into account_tree(id,name,parent_id,p) values(('" + parent_id + "'||(select count(*)+1 from account_tree where parent_id=" + parent_id + "))::integer,'" + sql_text(e.NewValues["acc_name"]) + "'," + parent_id + ",1)";
+            string stm = @"insert into account_tree(id,name,parent_id,p) values((select min(id) from (select ('" + parent_id + "'||(c+n))::bigint id from (select count(*) c from account_tree where parent_id=" + parent_id + ") k,generate_series(1,(select count(*)+1 from account_tree)) n) a where id not in (select id from account_tree))::integer,'" + sql_text(e.NewValues["acc_name"]) + "'," + parent_id + ",1)";
             db_fun.excute_query_update_del(stm);
             Session[ "parent_id"] = e.NewValues["parent_id"];
             refresh_gv_datasource();
@@ -288,7 +288,7 @@ select a.acc_no as acc_id, acc_p_id::text order_id ,a.id order_id2,name acc_name
         ,id as acc_id, name as acc_name, parent_id::text,
         (select b.name from account_tree b where b.id = a.parent_id ) acc_parent,0 acc_type,'' phone,'' email,'' address
       from account_tree a  order by  order_id,order_id2 desc
-) as a where (a.acc_id::text||a.acc_name||a.acc_parent) like '%{1}%'", sql_number(ASPxComboBox1.Value) ,sql_text(e.Filter)
+) as a where (a.acc_id::text||a.acc_name||coalesce(a.acc_parent,'')) like '%{1}%'", sql_number(ASPxComboBox1.Value) ,sql_text(e.Filter)
 );        
         DataTable dataTable = db_fun.Get_Data(stm);
         ASPxComboBox2.DataSource = dataTable;

@@ -68,30 +68,38 @@ public partial class userControls_excel_import_account : mohaseb.ControlBase
         Excel.Application objExcel = new Excel.ApplicationClass();
         if (objExcel != null)
         {
-            Excel.Workbook objWorkbook = objExcel.Workbooks.Open(file_name, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
-            Excel.Worksheet objWorksheet = (Excel.Worksheet)objWorkbook.Sheets[1];
-            Excel.Range usedRange = objWorksheet.UsedRange;
-            int rows_count = usedRange.Rows.Count;
-            int cols_count = usedRange.Columns.Count;
-            DB.fun db_fun
-      = define_db();
-            db_fun.excute_query_update_del("delete from excel_log where user_id=" + user_id);
-            for (Int32 rCnt = 2; rCnt <= rows_count; rCnt++)
+            Excel.Workbook objWorkbook = null;
+            try
             {
-                string[] row_values = { "", "", "", "0", "0", "", user_id };
-                for (Int32 cCnt = 1; cCnt <= cols_count && cCnt <= 6; cCnt++)
+                objWorkbook = objExcel.Workbooks.Open(file_name, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
+                Excel.Worksheet objWorksheet = (Excel.Worksheet)objWorkbook.Sheets[1];
+                Excel.Range usedRange = objWorksheet.UsedRange;
+                int rows_count = usedRange.Rows.Count;
+                int cols_count = usedRange.Columns.Count;
+                DB.fun db_fun
+          = define_db();
+                db_fun.excute_query_update_del("delete from excel_log where user_id=" + user_id);
+                for (Int32 rCnt = 2; rCnt <= rows_count; rCnt++)
                 {
-                    Excel.Range range = (Excel.Range)objWorksheet.Cells[rCnt, cCnt];
-                    string data = (range.Value2 == null) ? "" : range.Value2.ToString().Trim();
-                    row_values[cCnt - 1] = data.Replace("'", "''");
-                }
-                string str = @"insert into excel_log(f1,f2,f3,f4,f5,f6,user_id) values('{0}',
+                    string[] row_values = { "", "", "", "0", "0", "", user_id };
+                    for (Int32 cCnt = 1; cCnt <= cols_count && cCnt <= 6; cCnt++)
+                    {
+                        Excel.Range range = (Excel.Range)objWorksheet.Cells[rCnt, cCnt];
+                        string data = (range.Value2 == null) ? "" : range.Value2.ToString().Trim();
+                        row_values[cCnt - 1] = data.Replace("'", "''");
+                    }
+                    string str = @"insert into excel_log(f1,f2,f3,f4,f5,f6,user_id) values('{0}',
             '{1}','{2}','{3}','{4}','{5}',{6})";
-                str = string.Format(str, row_values);
-                db_fun.excute_query_update_del(str);
+                    str = string.Format(str, row_values);
+                    db_fun.excute_query_update_del(str);
+                }
             }
-            objWorkbook.Close(System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-            objExcel.Quit();
+            finally
+            {
+                if (objWorkbook != null)
+                    objWorkbook.Close(System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                objExcel.Quit();
+            }
         }
     }
     protected void ASPxGridView1_CustomCallback(object sender, DevExpress.Web.ASPxGridViewCustomCallbackEventArgs e)

@@ -88,8 +88,9 @@ public partial class userControls_items_balance_details : mohaseb.ControlBase
         string url = "";
 
 
-        int bill_id = Int32.Parse(ASPxGridView1.GetRowValues(ASPxGridView1.FocusedRowIndex, "bill_id").ToString());
-        int tr_type = Int32.Parse(ASPxGridView1.GetRowValues(ASPxGridView1.FocusedRowIndex, "tr_type").ToString());
+        int bill_id, tr_type;
+        Int32.TryParse(Convert.ToString(ASPxGridView1.GetRowValues(ASPxGridView1.FocusedRowIndex, "bill_id")), out bill_id);
+        Int32.TryParse(Convert.ToString(ASPxGridView1.GetRowValues(ASPxGridView1.FocusedRowIndex, "tr_type")), out tr_type);
         if (bill_id > 0)
             if ((tr_type == 1) || (tr_type == 2))
             {
