@@ -6,7 +6,7 @@ using System.Linq;
 public static class DataProvider
 {
     /// <summary>The names of the item's units, smallest first.</summary>
-    public static IEnumerable GetCities(int item_id)
+    public static IEnumerable GetUnits(int item_id)
     {
         DataTable dt = mohaseb.ControlBase.define_db2().Get_Data(
             "select b.name from unit_item a, units b where a.unit_id=b.id and a.item_id=@p0 order by a.u_val", item_id);

@@ -67,7 +67,7 @@ public partial class pages_add_inv : PageBase
     [WebMethod]
     public static IEnumerable ProcessRequest_units(int item_id_)
     {
-        return DataProvider.GetCities(item_id_);
+        return DataProvider.GetUnits(item_id_);
     }
 
 }

@@ -93,7 +93,7 @@ public partial class pages_add_offer : PageBase
     [System.Web.Services.WebMethod]
     public static IEnumerable ProcessRequest_units(int item_id_)
     {
-        return DataProvider.GetCities(item_id_);
+        return DataProvider.GetUnits(item_id_);
     }
 
 }
