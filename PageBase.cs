@@ -31,7 +31,7 @@ public class PageBase : Page
         Session["comp_id"] = row == null ? null : row["comp_id"];
         Session["br_id"] = row == null ? null : row["br_id"];
         Session["item_balance"] = row == null ? null : db.Get_Data(
-            "select item_id item_name, br_id, sum(qty) item_qty from item_moves where comp_id=@p0 group by item_id, br_id", row["comp_id"]);
+            "select item_id, br_id, sum(qty) item_qty from item_moves where comp_id=@p0 group by item_id, br_id", row["comp_id"]);
     }
 
     /// <summary>Sets pageView, pageAdd and pageEdit to the signed-in user's rights on that permission.</summary>

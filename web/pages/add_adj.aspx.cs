@@ -58,7 +58,7 @@ public partial class pages_add_adj : PageBase
         {
 
 
-            DataRow[] foundRows = dt2.Select(string.Format("item_name={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
+            DataRow[] foundRows = dt2.Select(string.Format("item_id={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
             if (foundRows.Length > 0)
             {
                 // For example, a balance of 30 with a unit factor of 6 gives 5 units.

@@ -47,7 +47,7 @@ public partial class pages_add_move : PageBase
         if (item_balance != null)
         {
             DataRow[] foundRows;
-            foundRows = item_balance.Select(string.Format("item_name='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
+            foundRows = item_balance.Select(string.Format("item_id='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
             if (foundRows.Length > 0) qty = double.Parse(foundRows[0]["item_qty"].ToString()) / u_val_;
         }
         return new string[] { price.ToString(), qty.ToString() };

@@ -60,7 +60,7 @@ public partial class pages_add_offer : PageBase
 
             // Only the first match is used; with no session balance table or no match, quantity
             // stays 0.
-            DataRow[] foundRows = dt2.Select(string.Format("item_name={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
+            DataRow[] foundRows = dt2.Select(string.Format("item_id={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
             if (foundRows.Length > 0)
             {
                 // For example, 24 base units with a unit factor of 12 gives a quantity of 2.
