@@ -23,11 +23,11 @@ public partial class userControls_account_tree2 : mohaseb.ControlBase
         reset_sessions_info();
         comp_id = Session["comp_id"].ToString();
         user_id = Session["user_id"].ToString();
-        VerifyPermission(1); //check for permissions
+        VerifyPermission((int)Master_Permissions.Account_Tree_Permission); //check for permissions
         if (!IsPostBack)
         {
             reset_sessions_info();
-            VerifyPermission(1); //check for permissions
+            VerifyPermission((int)Master_Permissions.Account_Tree_Permission); //check for permissions
             ASPxGridView1.SettingsDataSecurity.AllowInsert = this.pageAdd;
             ASPxGridView1.SettingsDataSecurity.AllowEdit = this.pageEdit;
             comp_id = Session[ "comp_id"].ToString();
