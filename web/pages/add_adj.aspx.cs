@@ -81,11 +81,7 @@ public partial class pages_add_adj : PageBase
        
         DB.fun db = ControlBase.define_db2();
         // Requires comp_id in the session; an expired session throws here.
-        string[] itemarr = db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
-        if (itemarr == null)
-            return null;
-
-        return itemarr;
+        return db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
     }
 
     [System.Web.Services.WebMethod]

@@ -57,18 +57,16 @@ public partial class pages_add_bill : PageBase
         DataTable item_balance = HttpContext.Current.Session["item_balance"] as DataTable;
         if (item_balance != null)
         {
-            DataRow[] foundRows;
-            foundRows = item_balance.Select(string.Format("item_id='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
+            DataRow[] foundRows = item_balance.Select(string.Format("item_id='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
             if (foundRows.Length > 0) qty = double.Parse(foundRows[0]["item_qty"].ToString()) / u_val_;
         }
 
-        double p1 = 0;
-        p1 = db.get_item_price(item_id_, curr_name_, int.Parse("2"), is_back_, is_back_ ? b_tr_id : "0", int.Parse("2"), unit_name_);
+        double purchase_price = db.get_item_price(item_id_, curr_name_, 2, is_back_, is_back_ ? b_tr_id : "0", 2, unit_name_);
 
         double tax = -1;
         if (db.get_sys_conf("18") == "1") double.TryParse(db.def_tax, out tax);
         
-        return new string[] { price.ToString(), qty.ToString(), p1.ToString() ,tax.ToString()}; 
+        return new string[] { price.ToString(), qty.ToString(), purchase_price.ToString() ,tax.ToString()}; 
     }
     [WebMethod]
     public static string[] ProcessRequest_item_id(string item_name_)
@@ -77,10 +75,7 @@ public partial class pages_add_bill : PageBase
 
         DB.fun db = mohaseb.ControlBase.define_db2();
 
-        string[] data_r = db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
-
-        if (data_r == null) return null;
-        else return data_r;
+        return db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
 
     }
     [WebMethod]

@@ -47,8 +47,7 @@ public partial class pages_add_inv : PageBase
         DataTable item_balance = HttpContext.Current.Session["item_balance"] as DataTable;
         if (item_balance != null)
         {
-            DataRow[] foundRows;
-            foundRows = item_balance.Select(string.Format("item_id='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
+            DataRow[] foundRows = item_balance.Select(string.Format("item_id='{0}' and br_id='{1}'", (item_id_ ?? "").Replace("'", "''"), (branch_id_ ?? "").Replace("'", "''")));
             if (foundRows.Length > 0) qty = double.Parse(foundRows[0]["item_qty"].ToString()) / u_val_;
         }
 
@@ -59,9 +58,7 @@ public partial class pages_add_inv : PageBase
     {
         if (item_name_ == null || item_name_.Length == 0) return null;
         DB.fun db = mohaseb.ControlBase.define_db2();
-        string[] data_r = db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
-        if (data_r == null) return null;
-        else return data_r;
+        return db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
 
     }
     [WebMethod]

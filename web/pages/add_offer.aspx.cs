@@ -83,11 +83,7 @@ public partial class pages_add_offer : PageBase
 
         DB.fun db = ControlBase.define_db2();
         // Throws if the session has no comp_id, for example after the session expires.
-        string[] itemarr = db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
-        if (itemarr == null)
-            return null;
-
-        return itemarr;
+        return db.get_item_id(item_name_, HttpContext.Current.Session["comp_id"].ToString());
     }
 
     [System.Web.Services.WebMethod]
