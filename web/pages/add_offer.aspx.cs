@@ -52,19 +52,19 @@ public partial class pages_add_offer : PageBase
         double qty = 0.0;
         // double.Parse throws if the unit is not linked to the item; quotes are doubled so the
         // name stays inside the SQL literal.
-        double item_val = double.Parse(db.excute_query("select a.u_val from unit_item a,units b where a.unit_id=b.id  and a.item_id=" + long.Parse(item_id_) + " and b.name='" + (unit_name_ ?? "").Replace("'", "''") + "' "));
-        DataTable dt2 = HttpContext.Current.Session["item_balance"] as DataTable;
-        if (dt2 != null)
+        double u_val_ = double.Parse(db.excute_query("select a.u_val from unit_item a,units b where a.unit_id=b.id  and a.item_id=" + long.Parse(item_id_) + " and b.name='" + (unit_name_ ?? "").Replace("'", "''") + "' "));
+        DataTable item_balance = HttpContext.Current.Session["item_balance"] as DataTable;
+        if (item_balance != null)
         {
 
 
             // Only the first match is used; with no session balance table or no match, quantity
             // stays 0.
-            DataRow[] foundRows = dt2.Select(string.Format("item_id={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
+            DataRow[] foundRows = item_balance.Select(string.Format("item_id={0} and br_id={1}", long.Parse(item_id_), long.Parse(branch_id_)));
             if (foundRows.Length > 0)
             {
                 // For example, 24 base units with a unit factor of 12 gives a quantity of 2.
-                qty = double.Parse(foundRows[0]["item_qty"].ToString()) / item_val;
+                qty = double.Parse(foundRows[0]["item_qty"].ToString()) / u_val_;
             }
         }
         return new string[]
