@@ -56,15 +56,15 @@ public partial class userControls_account_tree2 : mohaseb.ControlBase
             string nodekey = (e.NodeName != null) ? e.NodeName.ToString() : "0";
             if (NodeTable.Rows[i]["ParentID"].ToString() == nodekey)
             {
-                TreeViewVirtualNode vn2 = new TreeViewVirtualNode(NodeTable.Rows[i]["ID"].ToString(), NodeTable.Rows[i]["Title"].ToString());
-                childNodes.Add(vn2);
-                vn2.IsLeaf = true;
+                TreeViewVirtualNode node = new TreeViewVirtualNode(NodeTable.Rows[i]["ID"].ToString(), NodeTable.Rows[i]["Title"].ToString());
+                childNodes.Add(node);
+                node.IsLeaf = true;
 
                 for (int j = 0; j < NodeTable.Rows.Count; j++)
                 {
-                    if (NodeTable.Rows[j]["ParentID"].ToString() == vn2.Name)
+                    if (NodeTable.Rows[j]["ParentID"].ToString() == node.Name)
                     {
-                        vn2.IsLeaf = false;
+                        node.IsLeaf = false;
                         break;
                     }
                 }
@@ -78,7 +78,6 @@ public partial class userControls_account_tree2 : mohaseb.ControlBase
     DataTable GetDataTable()
     {
 
-        DataTable dt = new DataTable();
         string sql_str = string.Format(@"select a.acc_id id,a.acc_name title,a.parent_id parentid,a.id_no
 from
 (
@@ -97,7 +96,7 @@ select a.id::text,  a.id::text order_id
 ,sql_number(ASPxComboBox1.Value));
         DB.fun db_fun
             = define_db();
-        dt = db_fun.Get_Data(sql_str
+        DataTable dt = db_fun.Get_Data(sql_str
 
             );
         return dt;
