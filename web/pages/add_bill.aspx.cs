@@ -18,7 +18,7 @@ public partial class pages_add_bill : PageBase
         {
             if (Request.QueryString["t"] != null)
             {
-                if (Request.QueryString["t"].ToString() == "1")
+                if (Request.QueryString["t"] == "1")
                     VerifyPermission((int)Master_Permissions.Showing_Sales_Bill);
                 else
                     VerifyPermission((int)Master_Permissions.Showing_Buy_Bill);

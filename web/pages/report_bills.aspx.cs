@@ -18,7 +18,7 @@ public partial class pages_report_bills : PageBase
             // missing "t" falls back to stock-out.
             if(Request.QueryString["t"] !=null)
             {
-                if(Request.QueryString["t"].ToString()=="1")
+                if(Request.QueryString["t"]=="1")
                     VerifyPermission((int)per_enum.reports_stock_out);
                 else
                     VerifyPermission((int)per_enum.reports_stock_in);

@@ -53,7 +53,7 @@ public partial class userControls_account_tree2 : mohaseb.ControlBase
         DataTable NodeTable = Session["Nodes"] as DataTable;
         for (int i = 0; i < NodeTable.Rows.Count; i++)
         {
-            string nodekey = (e.NodeName != null) ? e.NodeName.ToString() : "0";
+            string nodekey = (e.NodeName != null) ? e.NodeName : "0";
             if (NodeTable.Rows[i]["ParentID"].ToString() == nodekey)
             {
                 TreeViewVirtualNode node = new TreeViewVirtualNode(NodeTable.Rows[i]["ID"].ToString(), NodeTable.Rows[i]["Title"].ToString());
@@ -225,7 +225,7 @@ select a.id::text,  a.id::text order_id
 
     protected void ASPxGridView1_CustomCallback(object sender, DevExpress.Web.ASPxGridViewCustomCallbackEventArgs e)
     {
-        if (e.Parameters.ToString().Length > 0)
+        if (e.Parameters.Length > 0)
         {
             {
                 DB.fun db_fun = define_db();

@@ -106,7 +106,7 @@ public partial class userControls_excel_import_account : mohaseb.ControlBase
     {
         DB.fun db_fun
       = define_db();
-        if (e.Parameters.Length > 0 && e.Parameters.ToString().Equals("1"))
+        if (e.Parameters.Length > 0 && e.Parameters.Equals("1"))
         {
             if (db_fun.excute_query("select validate_excel_account(" + comp_id + "," + user_id + ")").Equals("0"))
             {
