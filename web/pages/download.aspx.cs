@@ -48,10 +48,10 @@ public partial class pages_download_ : PageBase
 
                     long bill_id;
                     long.TryParse(Request.QueryString["id"], out bill_id);
-                    DataTable dd = db.Get_Data("select * from bills where id= " + bill_id + " and xml_file='" + Request.QueryString["fid"].Replace("'", "''") + "'  and 'xml'='" + Request.QueryString["name"].Replace("'", "''") + "'");
-                    if (dd == null || dd.Rows.Count == 0) return;
+                    DataTable bill = db.Get_Data("select * from bills where id= " + bill_id + " and xml_file='" + Request.QueryString["fid"].Replace("'", "''") + "'  and 'xml'='" + Request.QueryString["name"].Replace("'", "''") + "'");
+                    if (bill == null || bill.Rows.Count == 0) return;
 
-                    download_file(dd.Rows[0]["xml_file"].ToString(), "application/xml", dd.Rows[0]["xml_file"].ToString());
+                    download_file(bill.Rows[0]["xml_file"].ToString(), "application/xml", bill.Rows[0]["xml_file"].ToString());
                 }
             }
         }
@@ -70,10 +70,10 @@ public partial class pages_download_ : PageBase
         {
             using (var client = new WebClient())
             {
-                string urll = end_point + "/api/" + file_name;
+                string url = end_point + "/api/" + file_name;
                 client.Headers.Add("user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; .NET CLR 1.0.3705;)");
                 client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                string result = client.UploadString(urll, json_);
+                client.UploadString(url, json_);
 
             }
         }

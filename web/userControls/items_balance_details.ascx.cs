@@ -96,20 +96,20 @@ public partial class userControls_items_balance_details : mohaseb.ControlBase
             {
                 Session[ "tr_type"] = tr_type;
                 Session["bill_tr_id"] = bill_id;
-                url = "add_bill.aspx?t=" + Session["tr_type"]; ; 
+                url = "add_bill.aspx?t=" + Session["tr_type"];
             }
             else{
         if ((bill_id > 0)&&( tr_type==3))
         {
             Session[ "tr_type"] = tr_type;
             Session["move_tr_id"] = bill_id;
-            url = "add_move.aspx?t=" + Session["tr_type"]; ;
+            url = "add_move.aspx?t=" + Session["tr_type"];
         }
         else if ((bill_id > 0) && (tr_type == 4))
         {
             Session[ "tr_type"] = tr_type;
             Session["adj_tr_id"] = bill_id;
-            url = "add_adj.aspx?t=" + Session["tr_type"]; ;
+            url = "add_adj.aspx?t=" + Session["tr_type"];
         }
 
             }
